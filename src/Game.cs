@@ -543,10 +543,6 @@ public class Game : MonoBehaviour
         /** Set for Difficulty */
         int levelIdx = ConstentRes.LEVEL_BOOST_EACH * myBoostLevel;
 
-        // This overwrites the boost-based starting level with the debug label's value. int.Parse
-        // throws if the label is not a number.
-        levelIdx = int.Parse(myLbl_DebugLevel.text);
-
         Chararacter.getInstance().transform.parent = getRootObject().transform;
         SetToLevel(levelIdx);
         // myHighestLevel starts at the starting level, so a run is scored from that level.

@@ -79,12 +79,15 @@ public class SceneController : GenericSingletonClass<SceneController> {
 	/// </summary>
 	/// <param name="fadeOnly">If set to <c>true</c> fade only.</param>
 	public void StartFadeIn(bool fadeOnly) {
+		isFadeOut = !fadeOnly;
+		LeanTween.value(gameObject, UpdateFadePanel, 0f, 1f, 0.5f).setOnComplete(FinishFadeIn);
 	}
 
 	/// <summary>
 	/// Starts the fade out.
 	/// </summary>
 	public void StartFadeOut() {
+		LeanTween.value(gameObject, UpdateFadePanel, 1f, 0f, 0.5f);
 	}
 
 	/// <summary>

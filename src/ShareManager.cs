@@ -118,7 +118,7 @@ public class ShareManager : GenericSingletonClass<ShareManager> {
 	
 	public void setShareSucessCallBack (ConstentRes.MyCallBack callback)
 	{
-
+		mySucessCallBack = callback;
 	}
 	
 	

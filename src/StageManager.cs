@@ -141,13 +141,11 @@ public class StageManager {
             else {
                 int num = Random.Range(0, 100);
 
-                // dir 0 if num < rightPr. The next test uses (100 - rightPr) / 2 as an absolute
-                // bound rather than an offset from rightPr, so with rightPr 20 it never holds (40
-                // < 20 is false) and every other roll becomes 1.
+                // dir 0 if num < rightPr; the rest is split evenly between left only and right only.
                 if (num < rightPr) {
                     dir = 0;
                 }
-                else if (num < (100 - rightPr) / 2) {
+                else if (num < rightPr + (100 - rightPr) / 2) {
                     dir = -1;
                 }
                 else {
