@@ -43,7 +43,6 @@ public class InGameSoundManager : GenericSingletonClass<InGameSoundManager> {
 
 	public void PlayBGM(string name, bool loop = false)
 	{
-		Init();
 		myBGMSource.clip = GetClip(name);
 		myBGMSource.loop = loop;
 		myBGMSource.volume = BGMVolume;
@@ -52,7 +51,6 @@ public class InGameSoundManager : GenericSingletonClass<InGameSoundManager> {
 
 	public void StopBGM()
 	{
-		Init();
 		myBGMSource.Stop();
 	}
 
@@ -61,7 +59,6 @@ public class InGameSoundManager : GenericSingletonClass<InGameSoundManager> {
 	/// </summary>
 	public void PlaySfx(string name, bool loop = false)
 	{
-		Init();
 		mySFXSource.volume = SFXVolume;
 		if(loop)
 		{
@@ -75,14 +72,12 @@ public class InGameSoundManager : GenericSingletonClass<InGameSoundManager> {
 
 	public void BGMChangeVolume(float volume)
 	{
-		Init();
 		BGMVolume = Mathf.Clamp01(volume);
 		myBGMSource.volume = BGMVolume;
 	}
 
 	public void SFXChangeVolume(float volume)
 	{
-		Init();
 		SFXVolume = Mathf.Clamp01(volume);
 		mySFXSource.volume = SFXVolume;
 	}

@@ -25,14 +25,13 @@ public class UIUpgradePopUp : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the rows up to date (names in the current language too); in the tutorial's level-up
+	/// Shows the rows up to date; in the tutorial's level-up
 	/// step it also opens tutorial page 3.
 	/// </summary>
 	public void Show()
 	{
 		gameObject.SetActive(true);
 		myIsShowing = true;
-		Init();
 		for(int i = ConstentRes.SKILL_TIME; i <= ConstentRes.SKILL_DROP; i++)
 		{
 			UpdateContent(i);

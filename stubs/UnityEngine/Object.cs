@@ -63,6 +63,14 @@ namespace UnityEngine {
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
+		/// <summary>Every live object of the type on an active GameObject, in creation order; never an asset.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Component {
+			var found = new List<T>();
+			foreach (Component c in EngineHost.all.ToArray())
+				if (!c.destroyed && c is T t && c.m_GameObject.activeInHierarchy) found.Add(t);
+			return found.ToArray();
+		}
+
 		/// <summary>The first (in creation order) live object of the type on an active GameObject; never an asset.</summary>
 		public static Object FindObjectOfType(Type type) {
 			if (type == typeof(GameObject)) {
