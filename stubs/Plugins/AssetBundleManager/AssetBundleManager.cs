@@ -75,12 +75,12 @@ namespace AssetBundles {
 		}
 
 		public static AssetBundleLoadOperation LoadAssetAsync(string assetBundleName, string assetName, Type type) {
-			return new AssetBundleLoadOperation(op => LoadAssetRun(op, assetBundleName, assetName));
+			return new AssetBundleLoadOperation(op => LoadAssetRun(op, assetBundleName, assetName, type));
 		}
 
-		static IEnumerator LoadAssetRun(AssetBundleLoadOperation op, string bundleName, string assetName) {
+		static IEnumerator LoadAssetRun(AssetBundleLoadOperation op, string bundleName, string assetName, Type type) {
 			LoadedAssetBundle loaded = GetLoadedAssetBundle(bundleName, out op.error);
-			if (loaded != null) op.asset = loaded.m_AssetBundle.LoadAsset(assetName);
+			if (loaded != null) op.asset = loaded.m_AssetBundle.LoadAsset(assetName, type);
 			else op.error = "AssetBundle " + bundleName + " is not loaded";
 			yield break;
 		}

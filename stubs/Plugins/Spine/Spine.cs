@@ -31,8 +31,6 @@ namespace Spine {
 namespace Spine.Unity {
 	public class SkeletonAnimation : MonoBehaviour {
 		public Spine.AnimationState state = new Spine.AnimationState();
-
-		void Awake() { state = new Spine.AnimationState(); }
 	}
 
 	public class SkeletonUtility : MonoBehaviour {
