@@ -193,7 +193,18 @@ static class Program {
 			+ $" highest={(hasGame ? game.myHighestLevel.ToString() : "-")} coins={(hasGame ? game.myCoin.ToString() : "-")}"
 			+ $" countdown={(hasGame ? Math.Max(0f, game.myGameStartCount).ToString("0.0") : "-")} pause={(hasGame ? (game.myIsPause ? "yes" : "no") : "-")}"
 			+ $" tutorial={(hasGame ? (game.myIsTutorialMode ? game.myTutorialStep.ToString() : "off") : "-")}"
-			+ $" popups={OpenPopups()}";
+			+ $" next={Next(chararacter)} popups={OpenPopups()}";
+	}
+
+	// What stands on each side of the level above the character: ok, stone, flower or - (no platform).
+	static string Next(Chararacter chararacter) {
+		StageManager stage = StageManager.getInstance();
+		if (chararacter == null || stage == null || chararacter.getMyLevel() + 1 > stage.getNumLevel()) return "-";
+		string Side(int dir) {
+			int s = stage.getBlockStatus(chararacter.getMyLevel() + 1, dir);
+			return s == ConstentRes.STATUS_SAFE ? "ok" : s == ConstentRes.STATUS_RETURN ? "stone" : s == ConstentRes.STATUS_DIE ? "flower" : "-";
+		}
+		return Side(-1) + "|" + Side(1);
 	}
 
 	static string OpenPopups() {
