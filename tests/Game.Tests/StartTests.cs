@@ -76,30 +76,26 @@ public class StartTests : World
 	{
 		StaticServer server = Serve();
 		EngineHost.SystemLanguage = SystemLanguage.Japanese;
-		try
-		{
-			SceneManager.LoadScene("Loading");
-			EngineHost.Step();
-			UISlider bar = GameObject.Find("LoadingBar").GetComponent<UISlider>();
-			var values = new List<float>();
-			bar.onChange.Add(new EventDelegate(() => values.Add(bar.value)));
-			RunUntil(() => Game != null && Game.myGameStatus == ConstentRes.UI_STATUS_TITLE, 10);
+		SceneManager.LoadScene("Loading");
+		EngineHost.Step();
+		UISlider bar = GameObject.Find("LoadingBar").GetComponent<UISlider>();
+		var values = new List<float>();
+		bar.onChange.Add(new EventDelegate(() => values.Add(bar.value)));
+		RunUntil(() => Game != null && Game.myGameStatus == ConstentRes.UI_STATUS_TITLE, 10);
 
-			Assert.Contains(values, v => v > 0 && v < 0.5f);
-			Assert.Equal(1f, values.Max());
-			Assert.Equal(3, BundleRequests(server).Length);
-			foreach (string name in new[] { "locale_1.eng", "locale_1.jap", "locale_1.hant" })
-				Assert.Contains(name, File.ReadAllText(LocalMaster));
-			Assert.Equal("jap", LanguageManager.Instance.mySelectedLang);
-			Assert.Equal("MainGame2", Scene);
-			Assert.True(Printed("[sound] play bgm_Title"));
+		Assert.Contains(values, v => v > 0 && v < 0.5f);
+		Assert.Equal(1f, values.Max());
+		Assert.Equal(3, BundleRequests(server).Length);
+		foreach (string name in new[] { "locale_1.eng", "locale_1.jap", "locale_1.hant" })
+			Assert.Contains(name, File.ReadAllText(LocalMaster));
+		Assert.Equal("jap", LanguageManager.Instance.mySelectedLang);
+		Assert.Equal("MainGame2", Scene);
+		Assert.True(Printed("[sound] play bgm_Title"));
 
-			Reboot();
-			Assert.Equal(0f, VersionManager.Instance.getNeededDownloadCount());
-			Assert.Equal(3, BundleRequests(server).Length);
-			Assert.Equal("MainGame2", Scene);
-		}
-		finally { EngineHost.SystemLanguage = SystemLanguage.English; }
+		Reboot();
+		Assert.Equal(0f, VersionManager.Instance.getNeededDownloadCount());
+		Assert.Equal(3, BundleRequests(server).Length);
+		Assert.Equal("MainGame2", Scene);
 	}
 
 	[Fact]
@@ -381,13 +377,9 @@ public class StartTests : World
 	{
 		Serve(root => Edit(SettingsFile(root), "eng,jap,hant", "eng,jap"));
 		EngineHost.SystemLanguage = SystemLanguage.ChineseTraditional;
-		try
-		{
-			Boot();
-			Assert.Equal("eng", LanguageManager.Instance.mySelectedLang);
-			Assert.True(GameObject.Find("Logo_EN") != null);
-		}
-		finally { EngineHost.SystemLanguage = SystemLanguage.English; }
+		Boot();
+		Assert.Equal("eng", LanguageManager.Instance.mySelectedLang);
+		Assert.True(GameObject.Find("Logo_EN") != null);
 	}
 
 	[Fact]

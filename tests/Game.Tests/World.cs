@@ -18,6 +18,7 @@ public abstract class World : IDisposable
 			t.TypeInitializer?.Invoke(null, null);
 		GameScenes.Register();
 		EngineHost.Reset();
+		EngineHost.SystemLanguage = SystemLanguage.English;
 		EngineHost.DataPath = DataDir;
 		EngineHost.ServerUrl = Server.Url;
 	}
