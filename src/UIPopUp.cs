@@ -63,6 +63,7 @@ public class UIPopUp : MonoBehaviour {
 	{
 		if(!myIsShowing)
 		{ return; }
+		myIsShowing = false;
 		myIsButtonEnable = false;
 		gameObject.SetActive(false);
 	}

@@ -130,6 +130,9 @@ public class RunTests : World
 		Tap(1); // a continued run ends at the next death
 		RunUntil(() => Shown("GameOver"), 3);
 		Assert.False(Shown("ContinuePopUp"));
+		Click("GameOver/BtnOK");
+		Key(KeyCode.Escape); // the rate-us popup hidden at once no longer counts as open
+		Assert.True(UIManager.getInstance().isExitPopUpShow());
 	}
 
 	[Fact]
