@@ -531,6 +531,8 @@ public class StageManager {
     /// <param name="dir"></param>
     /// <returns></returns>
     public int getBlockStatus(int level, int dir) {
+        // Below the first built level (a boosted start) there is no platform to land on.
+        if (level - 1 - myStartLevel < 0) return ConstentRes.STATUS_FALL;
 
         if (dir == -1)
         {

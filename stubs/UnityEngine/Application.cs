@@ -22,7 +22,6 @@ namespace UnityEngine {
 
 		/// <summary>EngineHost.DataPath, created when missing.</summary>
 		public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.DataPath); return EngineHost.DataPath; } }
-		public static string dataPath => AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
 		public static string identifier => "com.example.climber";
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
@@ -68,7 +67,6 @@ namespace UnityEngine {
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time => (float)timeD;
-		public static float unscaledTime => (float)unscaledD;
 		public static float realtimeSinceStartup => (float)unscaledD;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;

@@ -66,7 +66,6 @@ namespace UnityEngine {
 	public class Material : Object {
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		internal Material() { }
-		public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
 		public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
 		public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
 	}

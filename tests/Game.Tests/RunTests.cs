@@ -390,6 +390,18 @@ public class RunTests : World
 	}
 
 	[Fact]
+	public void BoostedRunFallingBelowItsStartLevelFallsOffScreenAndDies()
+	{
+		StartRun(new SaveData { myTutorial = true, myBoostLevel = 1 });
+		Row(12); Row(13); Row(14);
+		Tap(-1); Tap(-1); Tap(-1);
+		Wait(0.5f);
+		for (int l = 11; l <= 14; l++) Blk(l, -1).setBlockActive(false);
+		Char.CheckOnFloor(); // down past level 11, where the stage begins
+		RunUntil(() => Char.myIsDie, 3);
+	}
+
+	[Fact]
 	public void ContinueCancelEndsTheRunAndRateUsShowsOnceAtTheFifthDeath()
 	{
 		StartRun(new SaveData { myTutorial = true, myRateUsCount = 3 });
