@@ -421,24 +421,14 @@ public class RunTests : World
 	}
 
 	[Fact]
-	public void NoVideoWithAdsOnGoesStraightToGameOver()
+	public void AdsOffOnServerStartNoSdkAndDeathGoesStraightToGameOver()
 	{
-		string from = Path.Combine(AppContext.BaseDirectory, "server"), root = Directory.CreateTempSubdirectory("climber-server-").FullName;
-		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(root, Path.GetRelativePath(from, f));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(f, to);
-			if (f.EndsWith(".json")) File.WriteAllText(to, File.ReadAllText(f).Replace("\"ENABLE_ADS\": \"1\"", "\"ENABLE_ADS\": \"0\""));
-		}
-		using StaticServer server = StartServer(root);
-		EngineHost.ServerUrl = server.Url;
+		Serve(root => Edit(SettingsFile(root), "\"ENABLE_ADS\": \"1\"", "\"ENABLE_ADS\": \"0\""));
 		StartRun();
-		Assert.False(Printed("[ads] fetch video"));
+		Assert.False(Printed("[ads] start") || Printed("[ads] fetch")); // the SDK is not started
 		Row(1, 1, 1);
 		Tap(-1);
 		RunUntil(() => Shown("GameOver"), 3);
 		Assert.False(Shown("ContinuePopUp"));
-		Directory.Delete(root, true);
 	}
 }

@@ -15,35 +15,9 @@ public class StartTests : World
 {
 	// ---------------------------------------------------------------- helpers
 
-	string SettingsFile(string root) => Path.Combine(root, "config.example/game/config/prod/setting_102_g.json");
-
 	string MasterFile(string root) => Path.Combine(root, "cdn.example/bundles/Android/MasterVersion.json");
 
 	string LocalMaster => Path.Combine(DataDir, "MasterVersion.json");
-
-	/// <summary>A server copy (under the data folder, so it goes with it), edited, serving the game from now on.</summary>
-	StaticServer Serve(Action<string> edit = null)
-	{
-		string root = Path.Combine(DataDir, "server-copy");
-		string from = Path.Combine(AppContext.BaseDirectory, "server");
-		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(root, Path.GetRelativePath(from, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to);
-		}
-		edit?.Invoke(root);
-		StaticServer server = StartServer(root);
-		EngineHost.ServerUrl = server.Url;
-		return server;
-	}
-
-	static void Edit(string file, string from, string to)
-	{
-		string text = File.ReadAllText(file);
-		Assert.Contains(from, text);
-		File.WriteAllText(file, text.Replace(from, to));
-	}
 
 	static string Master(params string[] bundles) =>
 		"{\"name\":\"Android\",\"AssetBundles\":[" + string.Join(",", bundles.Select(b =>

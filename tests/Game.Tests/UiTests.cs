@@ -483,32 +483,6 @@ public class UiTests : World
 	}
 
 	[Fact]
-	public void AdsOffOnServerStartNoSdk()
-	{
-		string root = Directory.CreateTempSubdirectory("climber-server-").FullName;
-		try
-		{
-			string source = Path.Combine(AppContext.BaseDirectory, "server");
-			foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-			{
-				string copy = Path.Combine(root, Path.GetRelativePath(source, file));
-				Directory.CreateDirectory(Path.GetDirectoryName(copy));
-				File.Copy(file, copy);
-			}
-			string setting = Path.Combine(root, "config.example/game/config/prod/setting_102_g.json");
-			File.WriteAllText(setting, File.ReadAllText(setting).Replace("\"ENABLE_ADS\": \"1\"", "\"ENABLE_ADS\": \"0\""));
-			using StaticServer server = StartServer(root);
-			EngineHost.ServerUrl = server.Url;
-			Boot(new SaveData { myTutorial = true });
-			Assert.False(Printed("[ads] start") || Printed("[ads] fetch"));
-		}
-		finally
-		{
-			Directory.Delete(root, true);
-		}
-	}
-
-	[Fact]
 	public void LanguageSwitchTakesListItemsOrIdsAndIgnoresUnknownOnes()
 	{
 		GameObject uiRoot = new GameObject("UI Root");

@@ -10,6 +10,7 @@ using Xunit;
 public abstract class World : IDisposable
 {
 	static readonly StaticServer Server = StartServer(Path.Combine(AppContext.BaseDirectory, "server"));
+	StaticServer served;
 	protected readonly string DataDir = Directory.CreateTempSubdirectory("climber-test-").FullName;
 
 	protected World()
@@ -28,15 +29,42 @@ public abstract class World : IDisposable
 	{
 		var errors = EngineHost.Errors.ToList();
 		EngineHost.Reset();
+		served?.Dispose();
 		Directory.Delete(DataDir, true);
 		Assert.Empty(errors);
 	}
 
-	protected static StaticServer StartServer(string root)
+	/// <summary>A copy of the server files (under the data folder, so it goes with it), edited, serving the game from now on.</summary>
+	protected StaticServer Serve(Action<string> edit = null)
+	{
+		string root = Path.Combine(DataDir, "server-copy");
+		string from = Path.Combine(AppContext.BaseDirectory, "server");
+		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			string to = Path.Combine(root, Path.GetRelativePath(from, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(file, to);
+		}
+		edit?.Invoke(root);
+		served = StartServer(root);
+		EngineHost.ServerUrl = served.Url;
+		return served;
+	}
+
+	static StaticServer StartServer(string root)
 	{
 		var server = new StaticServer(root);
 		server.Start();
 		return server;
+	}
+
+	protected static string SettingsFile(string root) => Path.Combine(root, "config.example/game/config/prod/setting_102_g.json");
+
+	protected static void Edit(string file, string from, string to)
+	{
+		string text = File.ReadAllText(file);
+		Assert.Contains(from, text);
+		File.WriteAllText(file, text.Replace(from, to));
 	}
 
 	protected static Game Game => Game._instance;
