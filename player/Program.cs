@@ -219,6 +219,6 @@ static class Program {
 	}
 
 	static IEnumerable<string> Showing<T>(Func<T, bool> isShowing) where T : Component {
-		return ActiveObjects().Select(go => go.GetComponent<T>()).Where(c => c != null && isShowing(c)).Select(c => c.gameObject.name);
+		return UnityEngine.Object.FindObjectsOfType<T>().Where(isShowing).Select(c => c.gameObject.name);
 	}
 }
