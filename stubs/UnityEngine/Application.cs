@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-
 	public enum SystemLanguage {
 		Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30,
 		Spanish = 34, Thai = 36, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42
@@ -23,9 +21,7 @@ namespace UnityEngine {
 		/// <summary>EngineHost.DataPath, created when missing.</summary>
 		public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.DataPath); return EngineHost.DataPath; } }
 		public static string identifier => "com.example.climber";
-		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
-		public static bool isPlaying => true;
 		/// <summary>Settable by hosts and tests to take the device off line.</summary>
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = -1;
@@ -65,15 +61,12 @@ namespace UnityEngine {
 	public static class Time {
 		internal static double timeD, unscaledD;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time => (float)timeD;
 		public static float realtimeSinceStartup => (float)unscaledD;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 
 		internal static void Advance(float step) {
-			unscaledDeltaTime = step;
 			deltaTime = step * timeScale;
 			timeD += deltaTime;
 			unscaledD += step;
@@ -82,10 +75,9 @@ namespace UnityEngine {
 
 		internal static void Reset() {
 			timeD = unscaledD = 0;
-			deltaTime = unscaledDeltaTime = 0f;
+			deltaTime = 0f;
 			frameCount = 0;
 			timeScale = 1f;
-			fixedDeltaTime = 0.02f;
 		}
 	}
 
@@ -98,16 +90,13 @@ namespace UnityEngine {
 
 	/// <summary>A key pressed (EngineHost.PressKey) or a tap (EngineHost.Tap) is down during the next frame only.</summary>
 	public static class Input {
-		static readonly HashSet<KeyCode> next = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> next = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static bool nextTap, tap;
 		static Vector3 nextPosition;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetKey(KeyCode key) => down.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 		public static bool GetMouseButtonDown(int button) => button == 0 && tap;
-		public static bool GetMouseButton(int button) => button == 0 && tap;
 
 		internal static void Press(KeyCode key) => next.Add(key);
 		internal static void Tap(Vector3 position) { nextTap = true; nextPosition = position; }
@@ -119,14 +108,12 @@ namespace UnityEngine {
 		}
 
 		internal static void EndFrame() {
-			up.Clear();
-			up.UnionWith(down);
 			down.Clear();
 			tap = false;
 		}
 
 		internal static void Reset() {
-			next.Clear(); down.Clear(); up.Clear();
+			next.Clear(); down.Clear();
 			tap = nextTap = false;
 			mousePosition = Vector3.zero;
 		}
@@ -149,9 +136,7 @@ namespace UnityEngine {
 
 		public static void Log(object message) => Write(Text(message));
 		public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args));
-		public static void LogWarning(object message) => Write("Warning: " + Text(message));
 		public static void LogError(object message) => Write("Error: " + Text(message));
-		public static void LogErrorFormat(string format, params object[] args) => Write("Error: " + string.Format(format, args));
 		public static void LogException(Exception exception) => Write("Exception: " + exception);
 
 		static string Text(object message) => message?.ToString() ?? "Null";

@@ -68,15 +68,6 @@ namespace UnityEngine {
 			return co;
 		}
 
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.finished = true; }
-
-		public void StopCoroutine(IEnumerator routine) {
-			foreach (Coroutine c in EngineHost.coroutines) if (ReferenceEquals(c.owner, this) && ReferenceEquals(c.routine, routine)) c.finished = true;
-		}
-
-		public void StopAllCoroutines() => Coroutine.StopAll(this);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	/// <summary>Awake/OnEnable/OnDisable/OnDestroy as Unity calls them.</summary>

@@ -42,26 +42,19 @@ namespace UnityEngine {
 	}
 
 	public class AudioSource : Behaviour {
-		[NonSerialized] bool m_Playing;
-		[NonSerialized] double m_Start;
-
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool isPlaying => m_Playing && isActiveAndEnabled && clip is not null && (loop || Time.unscaledD - m_Start < clip.length);
 
 		/// <summary>Prints "[sound] play NAME" and the volume below 1 (nothing when there is no clip or the source is off, as Unity refuses).</summary>
 		public void Play() {
 			if (clip is null || !isActiveAndEnabled) return;
-			m_Playing = true;
-			m_Start = Time.unscaledD;
 			Print(clip, volume);
 		}
 
 		static void Print(AudioClip clip, float volume) => EngineHost.Print("[sound] play " + clip.name + (volume < 1f ? " volume " + volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : ""));
 
-		public void Stop() => m_Playing = false;
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip is not null && isActiveAndEnabled) Print(clip, volume * volumeScale); }
 	}

@@ -77,7 +77,6 @@ namespace UnityEngine {
 
 	public sealed class AudioClip : Object {
 		AudioClip() { }
-		public float length { get; internal set; }
 	}
 
 	public sealed class AssetBundle : Object {
