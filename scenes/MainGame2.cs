@@ -113,8 +113,8 @@ public static partial class GameScenes
 		UIUpgradePopUp upgradeUI = upgrade.AddComponent<UIUpgradePopUp>();
 		UILevelButton[] rows =
 		{
-			Row(Button<BtnLevelTimeCallBack>(upgrade, 0, 300).gameObject), Row(Button<BtnLevelCoinCallBack>(upgrade, 0, 100).gameObject),
-			Row(Button<BtnLevelBoostCallBack>(upgrade, 0, -100).gameObject), Row(Button<BtnLevelDropCallBack>(upgrade, 0, -300).gameObject),
+			Row(Button<BtnLevelTimeCallBack>(upgrade, 0, 300).gameObject, "txt_upgradeTime"), Row(Button<BtnLevelCoinCallBack>(upgrade, 0, 100).gameObject, "txt_upgradeCoin"),
+			Row(Button<BtnLevelBoostCallBack>(upgrade, 0, -100).gameObject, "txt_upgradeBoost"), Row(Button<BtnLevelDropCallBack>(upgrade, 0, -300).gameObject, "txt_upgradeDrop"),
 		};
 		Button<BtnUpgradeCloseCallBack>(upgrade, 400, 500);
 		Bind(upgradeUI, "myBtnTime", rows[0], "myBtnCoin", rows[1], "myBtnBoost", rows[2], "myBtnDrop", rows[3],
@@ -175,14 +175,14 @@ public static partial class GameScenes
 			"myFrontLayerObj", frontLayer, "myCloudClass", bigCloud, "myLbl_DebugLevel", debugLevel);
 	}
 
-	/// <summary>An upgrade row on a button object: UISprite, UIButton, 3D collider, UILevelButton and its four labels.</summary>
-	static UILevelButton Row(GameObject button)
+	/// <summary>An upgrade row on a button object: UISprite, UIButton, 3D collider, UILevelButton and its four labels; the name follows the language.</summary>
+	static UILevelButton Row(GameObject button, string nameKey)
 	{
 		button.AddComponent<UISprite>();
 		button.AddComponent<UIButton>();
 		button.AddComponent<BoxCollider>();
 		UILevelButton row = button.AddComponent<UILevelButton>();
-		Bind(row, "myLbl_Name", Label(button, "Name", "", null, 40), "myLbl_level", Label(button, "Level", "Lv.0", null, 0),
+		Bind(row, "myLbl_Name", Label(button, "Name", "", nameKey, 40), "myLbl_level", Label(button, "Level", "Lv.0", null, 0),
 			"myLbl_Desc", Label(button, "Desc", "", null, -20), "myLbl_Cost", Label(button, "Cost", "0", null, -40));
 		return row;
 	}

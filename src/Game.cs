@@ -541,7 +541,7 @@ public class Game : MonoBehaviour
         UIManager.getInstance().setInGameUIEnable(true);
 
         /** Set for Difficulty */
-        int levelIdx = ConstentRes.LEVEL_BOOST_EACH * myBoostLevel;
+        int levelIdx = myIsTutorialMode ? 0 : ConstentRes.LEVEL_BOOST_EACH * myBoostLevel;
 
         Chararacter.getInstance().transform.parent = getRootObject().transform;
         SetToLevel(levelIdx);

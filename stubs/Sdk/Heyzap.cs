@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Heyzap {
 	/// <summary>Frames between a request and its callbacks.</summary>
 	internal static class HZFrames {
-		public const int Available = 1, Show = 1, Finish = 30, BannerLoaded = 1;
+		public const int Available = 1, Show = 1, Finish = 30, BannerLoaded = 1, NetworkReady = 1;
 	}
 
 	internal class HeyzapHost : MonoBehaviour {
@@ -71,7 +71,12 @@ namespace Heyzap {
 
 		public delegate void NetworkCallbackListener(string network, string callback);
 
-		public static void Start(string publisherKey, int options) { EngineHost.Print("[ads] start " + publisherKey); }
+		/// <summary>Once the network is ready, on a later frame, the network listener hears of it.</summary>
+		public static void Start(string publisherKey, int options) {
+			EngineHost.Print("[ads] start " + publisherKey);
+			HeyzapHost host = HeyzapHost.Get;
+			host.Later(HZFrames.NetworkReady, () => host.networkListener?.Invoke("heyzap", "initialized"));
+		}
 
 		public static void SetNetworkCallbackListener(NetworkCallbackListener listener) { HeyzapHost.Get.networkListener = listener; }
 		public static void ShowMediationTestSuite() { EngineHost.Print("[ads] mediation test suite"); }

@@ -88,14 +88,19 @@ public class UiTests : World
 		Assert.True(Game.myIsPause && Game.myGameStartCount > 2 && Active("StartUpPanel"));
 		Wait(3);
 		Assert.False(Game.myIsPause);
+		ToGameOver();
+		Click("BtnUpgrade"); // the rows' names follow the language too
+		Assert.Equal(new[] { "平台時間", "金幣加成", "起跑加速", "金幣掉落" },
+			new[] { "BtnLevelTime", "BtnLevelCoin", "BtnLevelBoost", "BtnLevelDrop" }.Select(b => Text(b + "/Name")));
 	}
 
 	[Fact]
 	public void FirstStartPlaysTutorialStepByStepThenRunsAndSavesItPlayed()
 	{
 		Boot();
+		Assert.True(Printed("[ads] show banner bottom")); // on the ad network's first callback
 		Click("BtnGameStart");
-		Assert.True(Game.myIsTutorialMode);
+		Assert.True(Game.myIsTutorialMode && Printed("[ads] destroy banner"));
 		Wait(2);
 		Assert.True(Active("TutorialPopUp/Page0") && Game.myIsPause);
 		Assert.Equal(ConstentRes.TUT_POPUP_1, TutStep);
@@ -153,10 +158,11 @@ public class UiTests : World
 	[Fact]
 	public void SkipInHelpTutorialReturnsToTitle()
 	{
-		Boot(new SaveData { myTutorial = true });
+		Boot(new SaveData { myTutorial = true, myBoostLevel = 1 });
 		Click("BtnHelp");
 		Wait(0.5f);
 		Assert.True(Game.myIsTutorialMode && Active("BtnSkip"));
+		Assert.Equal(0, Level); // the tutorial's rows start at level 0, Head Start or not
 		Click("BtnSkip");
 		Assert.False(Game.myIsTutorialMode);
 		Assert.Equal(ConstentRes.UI_STATUS_TITLE, Game.myGameStatus);
@@ -443,6 +449,8 @@ public class UiTests : World
 	public void DisabledAdsShowNothingAndInterstitialComesEveryThirdCallAfterCoolDowns()
 	{
 		Boot(new SaveData { myTutorial = true });
+		Ads.hideBanner(); // shown on the network's first callback
+		EngineHost.Records.Clear();
 		Ads.myIsEnable = false; // disabled: every show call does nothing
 		Ads.showBanner();
 		Ads.showInterstitial();
