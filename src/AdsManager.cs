@@ -217,7 +217,7 @@ public class AdsManager : GenericSingletonClass<AdsManager> {
     }
 
     public bool getMyIsAdsShowing() {
-        return myIsInterstitialShowing && myIsVideoShowing;
+        return myIsInterstitialShowing || myIsVideoShowing;
     }
 
     public void showVideo() {
@@ -275,6 +275,9 @@ public class AdsManager : GenericSingletonClass<AdsManager> {
                 if (success) {
                     bannerBG.SetDimensions(bannerBG.width, (int)(bannerSize.height));
                 }
+            }
+            else {
+                Heyzap.HZBannerAd.GetCurrentBannerDimensions(ref bannerSize);
             }
         }
 

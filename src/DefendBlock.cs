@@ -3,7 +3,7 @@ using UnityEngine;
 public class DefendBlock : MonoBehaviour 
 {
 	// Use this for initialization
-	void Start() 
+	void Awake() 
 	{
 		// Defaults to one hit until setMaxHp is called.
 		myMaxHp = myHp = 1;

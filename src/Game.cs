@@ -90,14 +90,14 @@ public class Game : MonoBehaviour
     private int myTutDir = 1;
     
     /// <summary>
-    /// If no scene instance exists yet, this creates a Game with new and initialises it. Init then
+    /// If the scene's Game has not started yet, this finds it and initialises it. Init then
     /// sets _instance to this.
     /// </summary>
     public static Game getInstance()
     {
         if (_instance == null)
         {
-            _instance = new Game();
+            _instance = FindObjectOfType<Game>();
             _instance.Init();
         }
         return _instance;
@@ -204,6 +204,11 @@ public class Game : MonoBehaviour
         //Prepare Firebase Dyanmic Link
 
         DynamicLinks.DynamicLinkReceived += OnDynamicLink;
+    }
+
+    private void OnDestroy()
+    {
+        DynamicLinks.DynamicLinkReceived -= OnDynamicLink;
     }
 
     private void FBInitCallback()
@@ -316,7 +321,7 @@ public class Game : MonoBehaviour
     }
     private void Start()
     {
-        Init();
+        if (_instance != this) Init();
     }
 
     /// <summary>

@@ -61,9 +61,8 @@ public class GenericSingletonClass<T> : MonoBehaviour where T : Component
 
 	public virtual void Awake()
 	{
-		// If Instance was read before this Awake ran, instance is already set, and this object is
-		// destroyed instead.
-		if (instance == null)
+		// If Instance was read before this Awake ran, instance is already this object and stays it.
+		if (instance == null || instance == this)
 		{
 			//If I am the first instance, make me the Singleton
 			instance = this as T;

@@ -71,7 +71,6 @@ public class ServerSettingManager : GenericSingletonClass<ServerSettingManager> 
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{
 				downloadInterrupted = true;
-				break;
 			}
 
 			yield return null;
@@ -151,11 +150,11 @@ public class ServerSettingManager : GenericSingletonClass<ServerSettingManager> 
 							}
 							else if(entry.Key.CompareTo(ConstentRes.KEY_LEVEL_TIME_EACH)==0)
 							{
-								ConstentRes.LEVEL_TIME_EACH = float.Parse((string)entry.Value);
+								ConstentRes.LEVEL_TIME_EACH = float.Parse((string)entry.Value, System.Globalization.CultureInfo.InvariantCulture);
 							}
 							else if(entry.Key.CompareTo(ConstentRes.KEY_LEVEL_COIN_EACH)==0)
 							{
-								ConstentRes.LEVEL_COIN_EACH = float.Parse((string)entry.Value);
+								ConstentRes.LEVEL_COIN_EACH = float.Parse((string)entry.Value, System.Globalization.CultureInfo.InvariantCulture);
 							}
 							else if(entry.Key.CompareTo(ConstentRes.KEY_LEVEL_BOOST_EACH)==0)
 							{
@@ -178,7 +177,7 @@ public class ServerSettingManager : GenericSingletonClass<ServerSettingManager> 
 								List<System.Object> list = (List<System.Object> )entry.Value;
 								for(int i=0;i<list.Count;i++)
 								{
-									ConstentRes.LIST_TIME_STEP[i] = float.Parse((string)list[i]);
+									ConstentRes.LIST_TIME_STEP[i] = float.Parse((string)list[i], System.Globalization.CultureInfo.InvariantCulture);
 								}
 							}
 							else

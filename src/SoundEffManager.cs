@@ -19,7 +19,7 @@ public class SoundEffManager : MonoBehaviour {
 		for(int i=0;i<list.Length;i++)
 		{
 			AudioClip clip = list[i].clip;
-			myLst_Sounds.Add(clip.name,clip);
+			myLst_Sounds[clip.name] = clip;
 		}
 	}	
 

@@ -668,14 +668,14 @@ public class StageManager {
     /// 튜토리얼 해제
     /// </summary>
     public void OffTutorial() {
-        // The tier here is chosen by list index i, not by level number. Blocks with obstacle type
+        // The tier is chosen by the level number of list index i. Blocks with obstacle type
         // 2 keep their timer.
         for (int i = myLst_Level.Count - 1; i >= 0; i--)
         {
             int Difflevel = 0;
             for (int j = ConstentRes.LIST_DIFF_LEVEL.Length-1; j >=0; j--)
             {
-                if (i >= ConstentRes.LIST_DIFF_LEVEL[j])
+                if (i + 1 + myStartLevel >= ConstentRes.LIST_DIFF_LEVEL[j])
                 {
                     Difflevel = j;
                     break;

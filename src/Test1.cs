@@ -11,6 +11,7 @@ public class Test1 : MonoBehaviour {
           if( rend == null )
         {
             Debug.Log("1236");
+            return;
         }
        Vector2 v2 = new Vector2(2.1f, 0.5f);
        rend.material.SetTextureOffset("_MainTex",v2);

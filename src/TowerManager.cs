@@ -183,7 +183,7 @@ public class TowerManager{
 		// Builds another batch once the camera is within 960 units of the top.
 		if(CamControl.getInstance().gameObject.transform.localPosition.y>myCurrentHeight-960f)
 		{
-			GenTower(1);
+			GenTower(currentTower);
 		}
 		
 	}

@@ -302,7 +302,11 @@ public class UIManager : MonoBehaviour
 
 	public void ShowWebview(string link)
 	{
-		// A new view is created on every call, and only the latest one is kept in myInGameWebview.
+		// A new view is created on every call; an earlier one still open is closed first.
+		if(myInGameWebview)
+		{
+			myInGameWebview.DestroyView();
+		}
 		myInGameWebview = Instantiate(myInGmeWebViewScource) as InGameWebView;
 		myInGameWebview.Url = link;
 		// The view is parented under the UI root with its local position and scale reset so NGUI
@@ -339,7 +343,7 @@ public class UIManager : MonoBehaviour
 	public void CloseAllPopUp()
 	{
 		myExitPopUpUI.HidePopUp();
-		ShowSettingPopUp(false);
+		if(mySettingPopUp.myIsShowing) { ShowSettingPopUp(false); }
 		myUpgradePopUp.Hide();
 		myRateUsPopUpUI.HidePopUp();
 		// The close callback is cleared first so that the cancel path does not run the button's

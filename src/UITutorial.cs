@@ -65,9 +65,8 @@ public class UITutorial : UIPopUp{
 		myIsIndexCall = false;
 		gameObject.SetActive(true);
 		setOpenCallBack(NextPage);
-		// Page 0 is made active here without hiding the others, so a page left on from an earlier
-		// indexed call can stay visible.
-		myTutObj[0].SetActive(true);
+		// Page 0 is shown alone, so a page left on from an earlier indexed call is hidden.
+		ShowTut(0);
 		myCurrentIndex = 0;
 		base.ShowPopUp();
 		Game.getInstance().PauseGame(true);

@@ -322,7 +322,7 @@ public class VersionManager : GenericSingletonClass<VersionManager>
 		string assetName = "MyCube";
 
 		string error;
-		AssetBundles.LoadedAssetBundle loaded = AssetBundles.AssetBundleManager.GetLoadedAssetBundle(assetName, out error);
+		AssetBundles.LoadedAssetBundle loaded = AssetBundles.AssetBundleManager.GetLoadedAssetBundle(assetBundleName, out error);
 
 		if (loaded != null)
 		{

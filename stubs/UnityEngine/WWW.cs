@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine API (UnityEngine.dll): WWW — a real HTTP GET started at construction that completes on a later
-// frame (the frame loop waits for it); https://HOST/PATH goes to EngineHost.ServerUrl + "/HOST/PATH" when that is set.
+// frame (the frame loop waits for it), or fails there when Application.internetReachability is NotReachable;
+// https://HOST/PATH goes to EngineHost.ServerUrl + "/HOST/PATH" when that is set.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -17,7 +18,8 @@ namespace UnityEngine {
 			string target = url;
 			if (!string.IsNullOrEmpty(EngineHost.ServerUrl) && url.StartsWith("https://"))
 				target = EngineHost.ServerUrl.TrimEnd('/') + "/" + url.Substring("https://".Length);
-			request = Task.Run(() => Get(target));
+			request = Application.internetReachability == NetworkReachability.NotReachable
+				? Task.FromResult<(byte[], string)>((null, "Unable to resolve host")) : Task.Run(() => Get(target));
 			pending.Add(this);
 		}
 

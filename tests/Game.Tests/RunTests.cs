@@ -353,6 +353,23 @@ public class RunTests : World
 		Assert.Equal(ConstentRes.STATUS_DIE, s.getStatus());
 		s.RemoveObstacle();
 		Assert.Equal(ConstentRes.STATUS_SAFE, s.getStatus());
+
+		DefendBlock stone = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/DefendBlock"))).GetComponent<DefendBlock>();
+		stone.setMaxHp(2);
+		EngineHost.Step(); // its first frame keeps the hp it was given
+		Assert.Equal((2f, 2f), (stone.myHp, stone.myMaxHp));
+	}
+
+	[Fact]
+	public void TowerPiecesTakeTheTypeOfTheCameraHeight()
+	{
+		Boot(Played());
+		Transform root = Game.getRootObject().transform;
+		int before = root.childCount;
+		CamControl.getInstance().transform.localPosition = new Vector3(0, 200 * 480, 0); // 200 levels up: the second type
+		TowerManager.getInstance().Process(0);
+		Assert.Equal(5, root.childCount - before);
+		for (int i = before; i < root.childCount; i++) Assert.StartsWith("Tower_2_", root.GetChild(i).name);
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@
 // VersionManager, ServerSettingManager and SaveDataManager.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -231,6 +232,40 @@ public class StartTests : World
 	// ---------------------------------------------------------------- rules
 
 	[Fact]
+	public void GameAskedForBeforeItsStartIsTheScenesOneInitialisedOnce()
+	{
+		Game found = null;
+		SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "MainGame2") found = Game.getInstance(); };
+		Boot(new SaveData { myTutorial = true });
+		Assert.Same(GameObject.Find("Game").GetComponent<Game>(), found);
+		Assert.Single(EngineHost.Records, r => r.StartsWith("[analytics] GAME_INIT"));
+	}
+
+	class ReadsAdsInAwake : MonoBehaviour
+	{
+		public AdsManager seen;
+		void Awake() { seen = AdsManager.Instance; }
+	}
+
+	[Fact]
+	public void SingletonAskedForBeforeItsAwakeStaysAndOutlivesTheScene()
+	{
+		ReadsAdsInAwake reader = null;
+		EngineHost.RegisterScene("Early", () =>
+		{
+			reader = new GameObject("Reader").AddComponent<ReadsAdsInAwake>();
+			new GameObject("Ads").AddComponent<AdsManager>();
+		});
+		SceneManager.LoadScene("Early");
+		EngineHost.Step(2);
+		AdsManager first = reader.seen;
+		Assert.True(first != null, "the scene's singleton destroyed itself");
+		SceneManager.LoadScene("Early");
+		EngineHost.Step(2);
+		Assert.True(first != null && reader.seen == first);
+	}
+
+	[Fact]
 	public void BundlesAreComparedByNameOnlyAndKeyedWithoutVersion()
 	{
 		StaticServer server = Serve(root => File.WriteAllText(MasterFile(root),
@@ -299,6 +334,7 @@ public class StartTests : World
 			Edit(file, "\"70\"", "\"75\"");
 			Edit(file, "\"1.1\"", "\"1.2\"");
 		});
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a device with a decimal comma
 		ServerSettingManager settings = ServerSettingManager.Instance;
 		int calls = 0;
 		settings.setDownloadedCallBack(() => calls++);
@@ -321,6 +357,14 @@ public class StartTests : World
 		settings.Init();
 		RunUntil(() => calls == 2, 5);
 		Assert.False(settings.IsReceiveSetting());
+
+		Application.internetReachability = NetworkReachability.NotReachable; // fetched again five seconds after the network is lost
+		settings.Init();
+		Wait(1);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		RunUntil(() => calls == 3, 5);
+		Wait(1);
+		Assert.Equal(3, calls);
 	}
 
 	[Fact]

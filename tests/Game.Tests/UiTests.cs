@@ -400,6 +400,9 @@ public class UiTests : World
 		Assert.Equal(ConstentRes.UI_STATUS_TITLE, Game.myGameStatus);
 		Assert.False(Game.myIsTutorialMode || Ui.isGameOverDisplay());
 		Assert.True(GameObject.Find("Title").GetComponent<UITitle>().isShowing());
+		Ui.ShowTutorial(); // the whole tutorial from its first page: the last lesson's page is not left on
+		Wait(0.5f);
+		Assert.True(Active("TutorialPopUp/Page0") && !Active("TutorialPopUp/Page4"));
 	}
 
 	[Fact]
@@ -426,6 +429,10 @@ public class UiTests : World
 		RunUntil(() => !Ui.isBGON(), 0.2f);
 
 		ToGameOver(); // the continue popup stays active, hidden and not showing
+		Click("BtnUpgrade");
+		Key(KeyCode.Escape); // closes the upgrade popup; settings, never shown, leave the status alone
+		Assert.Equal(ConstentRes.UI_STATUS_GAMEOVER, Game.myGameStatus);
+		Wait(0.5f);
 		Click("BtnRetry");
 		RunUntil(() => !Ui.isBGON(), 1);
 		Click("BtnOption");

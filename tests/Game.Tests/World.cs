@@ -1,6 +1,7 @@
 // Test fixture: each test starts from a fresh world (engine, statics the game changes, data folder) and drives the game
 // the way the player does: scenes of scenes/, the server stand-in, the frame loop, clicks, keys and taps.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -20,6 +21,7 @@ public abstract class World : IDisposable
 		GameScenes.Register();
 		EngineHost.Reset();
 		EngineHost.SystemLanguage = SystemLanguage.English;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		EngineHost.DataPath = DataDir;
 		EngineHost.ServerUrl = Server.Url;
 	}
