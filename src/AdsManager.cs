@@ -79,7 +79,7 @@ public class AdsManager : GenericSingletonClass<AdsManager> {
     private void OnlevelFinishedLoading(Scene scene, LoadSceneMode mode) {
         if (scene.name != SceneController.Scene.Loading.ToString()) {
             if (UIRoot.list.Count > 0) {
-                if ((bool)bannerBG) {
+                if (bannerBG) {
                     bannerBG.transform.parent.SetParent(UIRoot.list[0].transform);
                     bannerBG.transform.parent.localScale = Vector3.one;
                 }
@@ -266,7 +266,7 @@ public class AdsManager : GenericSingletonClass<AdsManager> {
     }
     void bannerDispalyListener(string adState, string adTag) {
         if (adState == "loaded") {
-            if ((bool)bannerBG) {
+            if (bannerBG) {
                 bannerSize = new Rect(0, 0, 0, 0);
                 // Once loaded, the background is resized to the banner height so UI below is not
                 // covered. The size is also kept for scenes loaded later.

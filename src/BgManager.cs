@@ -69,7 +69,7 @@ public class BgManager  {
 				}
 				// Screen height scaled to a 1080 width, e.g. 1920 on a 1080x1920 screen; the prop
 				// sits half that below the camera centre.
-				float h = Screen.height*1080.0f/Screen.width;
+				float h = Screen.height*Util.myReferenceWidth/Screen.width;
 
 				obj.transform.localScale = new Vector3(a,1,1);
 				obj.transform.localPosition = new Vector3(0,-h/2.0f,500);

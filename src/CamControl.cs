@@ -34,7 +34,7 @@ public class CamControl : MonoBehaviour {
 		
 		//---------------------------------
 		float viewRatio=Screen.width/(float)Screen.height;
-		float newHegiht=1080f/viewRatio;
+		float newHegiht=Util.myReferenceWidth/viewRatio;
 		myWarningR.transform.localPosition=new Vector3(myWarningR.transform.localPosition.x,newHegiht/2-211,myWarningR.transform.localPosition.z);
 		myWarningL.transform.localPosition=new Vector3(myWarningL.transform.localPosition.x,newHegiht/2-211,myWarningL.transform.localPosition.z);
 		
@@ -115,7 +115,7 @@ public class CamControl : MonoBehaviour {
 			
 			// Level 0 centres on a view scaled to 1080 wide; any other level sits 460 above the
 			// next block.
-			float height=Screen.height /(Screen.width / 1080f);	
+			float height=Screen.height /(Screen.width / Util.myReferenceWidth);	
 			transform.localPosition=myTargetPos=myOrgPos=new Vector3(540,height/2,-500);
 			
 		

@@ -212,7 +212,7 @@ public class Chararacter : MonoBehaviour {
 		if(Game.getInstance().myIsTutorialMode){
 		if(Game.getInstance().myTutorialStep==ConstentRes.TUT_POPUP_1_END && myLevel==3){
 				    Game.getInstance().myTutorialStep=ConstentRes.TUT_BROKE_PLATFORM;
-					float height=Screen.height /(Screen.width / 1080f);	
+					float height=Screen.height /(Screen.width / Util.myReferenceWidth);	
 					UIManager.getInstance().ShowTutPointer(true,new Vector3(300,-height/2+800,400));
 					UIManager.getInstance().SetTutorialTalkKey("txt_tut01a");
 				}else if(Game.getInstance().myTutorialStep==ConstentRes.TUT_BROKE_PLATFORM && myLevel==4){
@@ -227,7 +227,7 @@ public class Chararacter : MonoBehaviour {
 					UIManager.getInstance().ShowTutorialWithIndex(2);
 				}
 				else if(Game.getInstance().myTutorialStep==ConstentRes.TUT_BLOCK && myLevel==8){
-					float height=Screen.height /(Screen.width / 1080f);	
+					float height=Screen.height /(Screen.width / Util.myReferenceWidth);	
 					UIManager.getInstance().ShowTutPointer(true,new Vector3(-300,-height/2+800,400));
 				}
 				else if(Game.getInstance().myTutorialStep==ConstentRes.TUT_BLOCK && myLevel==9){
@@ -286,7 +286,7 @@ public class Chararacter : MonoBehaviour {
 		if(y>=TowerManager.getInstance().getCurrentHeight()-Util.myReferenecHieght/2){
 		
 			// The tower style changes every 200 levels, up to type 3.
-			int towerNo=myLevel/200+1;
+			int towerNo=myLevel/ConstentRes.LEVEL_CHANGE+1;
 			
 			towerNo=Mathf.Min(towerNo,3);
 			
@@ -469,7 +469,7 @@ public class Chararacter : MonoBehaviour {
 	 private void Die2()
 	 {
 	  // Puts the death effect 20 units above the bottom of the screen, where the player fell.
-	  myDieEff=(GameObject)GameObject.Instantiate(ResManager.getInstance().getRef("Prefab/Eff_Die"));
+	  myDieEff=GameObject.Instantiate(ResManager.getInstance().getRef("Prefab/Eff_Die"));
 	  myDieEff.transform.parent=Game.getInstance().getRootObject().transform;
 	  myDieEff.transform.localScale=new Vector3(1,1,1);
 	  myDieEff.transform.position = new Vector3(transform.position.x,CamControl.getInstance().gameObject.transform.position.y - Screen.height/2 + 20 ,

@@ -49,7 +49,7 @@ public class CloudManager  {
 			
 			int index=Random.Range(0,myLst_Cloud.Count);
 		
-			GameObject cloud = (GameObject)GameObject.Instantiate(myLst_Cloud[index]);
+			GameObject cloud = GameObject.Instantiate(myLst_Cloud[index]);
 			cloud.transform.parent=Game.getInstance().getBGLayer().transform;
 			
 			//-------------change scale
@@ -86,7 +86,7 @@ public class CloudManager  {
 		int numCloudFront=Random.Range(2,4);
 		for(int i=0;i<numCloudFront;i++){
 		
-			GameObject cloud=(GameObject)GameObject.Instantiate(myObj_Cloud_Front);
+			GameObject cloud=GameObject.Instantiate(myObj_Cloud_Front);
 			cloud.transform.parent=Game.getInstance().getFrontLayer().transform;
 			
 			//-------------change scale

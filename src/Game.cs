@@ -315,7 +315,7 @@ public class Game : MonoBehaviour
     public void TutorialMode(bool isTitle)
     {
         myIsTutorialMode = true;
-        myTutorialStep = 0;
+        myTutorialStep = ConstentRes.TUT_START;
         myTutorialTimer = 0;
         myTutOnTitle = isTitle;
     }
@@ -524,7 +524,7 @@ public class Game : MonoBehaviour
                 {
                     // This is screen height in a 1080-wide reference space. The pointer sits 600
                     // units above the bottom edge.
-                    float myHeight = Screen.height / (Screen.width / 1080.0f);
+                    float myHeight = Screen.height / (Screen.width / Util.myReferenceWidth);
                     // The sign flips on every 2-second cycle, so the pointer alternates between
                     // the left and right sides.
                     myTutDir = myTutDir * (-1);

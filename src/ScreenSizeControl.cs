@@ -5,7 +5,7 @@ public class ScreenSizeControl : MonoBehaviour
 	void Start()
 	{
 		// Scales uniformly from a 1080-wide reference to the screen width.
-		float scaleX = (float)Screen.width / (float)(1080);
+		float scaleX = Screen.width / Util.myReferenceWidth;
 		transform.localScale = new Vector3(scaleX, scaleX, 1);
 	}
 }

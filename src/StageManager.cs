@@ -156,9 +156,9 @@ public class StageManager {
             // Platform type by height. Up to 200 it stays 0, up to 400 it is 1, and beyond that
             // Range(0, 2) makes it 1 on a roll of 0 and 0 on a roll of 1.
             int type = 0;
-            if (genLevel <= 200) {
+            if (genLevel <= ConstentRes.LEVEL_2) {
             }
-            else if (genLevel <= 400) {
+            else if (genLevel <= ConstentRes.LEVEL_3) {
                 type = 1;
             }
             else {
@@ -257,7 +257,7 @@ public class StageManager {
                     obj2Block.setBlockActive(true);
                     obj2Block.setTimer(time);
 
-                    if (obj2Block.myLevel > 200 && obj2Block.myLevel <= 400) {
+                    if (obj2Block.myLevel > ConstentRes.LEVEL_2 && obj2Block.myLevel <= ConstentRes.LEVEL_3) {
                         objBlock.setBlockActive(true);
                         objBlock.GenObstacle(2);
                         objBlock.setType(type, myLst_Tex[type, 0]);
@@ -282,7 +282,7 @@ public class StageManager {
                         num = 3;
                     }
 
-                    if(obj2Block.myLevel > 400 && num == 4) {
+                    if(obj2Block.myLevel > ConstentRes.LEVEL_3 && num == 4) {
                         num = 3;
                     }
 
@@ -303,7 +303,7 @@ public class StageManager {
                     objBlock.setBlockActive(true);
                     objBlock.setTimer(time);
 
-                    if (objBlock.myLevel > 200 && objBlock.myLevel <= 400)
+                    if (objBlock.myLevel > ConstentRes.LEVEL_2 && objBlock.myLevel <= ConstentRes.LEVEL_3)
                     {
                         obj2Block.setBlockActive(true);
                         obj2Block.GenObstacle(2);
@@ -324,7 +324,7 @@ public class StageManager {
                         num = 3;
                     }
 
-                    if (objBlock.myLevel > 400 && num == 4) {
+                    if (objBlock.myLevel > ConstentRes.LEVEL_3 && num == 4) {
                         num = 3;
                     }
 
@@ -353,7 +353,7 @@ public class StageManager {
                     if (tutorialNum > 20 && objBlock.myLevel > 20) {
                         int offset1 = Random.Range(0, 100);
                         int type1 = Random.Range(1, 3);
-                        if (genLevel >= 200 && genLevel < 400)
+                        if (genLevel >= ConstentRes.LEVEL_2 && genLevel < ConstentRes.LEVEL_3)
                         {
                             type1 = 1;
                         }

@@ -86,7 +86,7 @@ public class TowerManager{
 				// centred on zero (e.g. -30..30).
 				float randomPercent=(randomSize-100.0f)/20.0f;
 				int maxAngle=(int)(60-randomPercent*20);
-				int randomAngle=Random.Range(0,maxAngle+1)-(int)(maxAngle/2);
+				int randomAngle=Random.Range(0,maxAngle+1)-maxAngle/2;
 				newTower.transform.localEulerAngles=new Vector3(0,0,randomAngle);
 			}
 			
@@ -112,7 +112,7 @@ public class TowerManager{
 				
 				// Props load from the "S<n>a_<k>" names, not the S<n>_<k> names preloaded in
 				// LoadRes.
-				GameObject prop=(GameObject)GameObject.Instantiate(ResManager.getInstance().getRef("Prefab/Tower/Props/S"+randomType+"a_"+randomVal));
+				GameObject prop=GameObject.Instantiate(ResManager.getInstance().getRef("Prefab/Tower/Props/S"+randomType+"a_"+randomVal));
 				prop.transform.parent=newTower.transform;
 				prop.transform.localPosition=new Vector3(0,0,-3);
 				prop.transform.localScale=new Vector3(1,1,1);

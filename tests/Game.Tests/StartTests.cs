@@ -173,7 +173,7 @@ public class StartTests : World
 		Assert.Equal("MainGame", Scene);
 		Assert.NotNull(GameObject.Find("MainGameMark"));
 
-		// Issue 4, mend 2: the fade in tweens the panel 0 -> 1, then the load; a fade out follows it.
+		// The fade in tweens the panel 0 -> 1, then the load; a fade out follows it.
 		sc.LoadSceneAsync(SceneController.Scene.Title, true);
 		Wait(0.25f);
 		Assert.InRange(panel.alpha, 0.1f, 0.9f);
